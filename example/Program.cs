@@ -27,9 +27,10 @@ namespace TvServerPlugin
             Console.WriteLine("Port: " + Settings.httpPort + ", user: " + Settings.webUid + ", password: " + Settings.webPwd);
             foreach (PropertyInfo property in typeof(Resources).GetProperties(BindingFlags.Static | BindingFlags.NonPublic))
             {
-                Bitmap bitmap = property.GetValue(null, null) as Bitmap;
-                if (bitmap != null)
-                    Console.WriteLine(property.Name + ": " + bitmap.Width + "x" + bitmap.Height);
+                if (property.PropertyType != typeof(Bitmap))
+                    continue;
+                Bitmap bitmap = (Bitmap)property.GetValue(null, null);
+                Console.WriteLine(property.Name + ": " + bitmap.Width + "x" + bitmap.Height);
             }
         }
     }
