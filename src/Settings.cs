@@ -53,7 +53,7 @@ namespace TvServerPlugin
                     }
                     catch (Exception ex)
                     {
-                        TvLibrary.Log.Log.Error("TV4Home Error in Create TV4Home Folder" + ex.StackTrace.ToString());
+                        TvLibrary.Log.Log.Error("TV4Home Error in Create TV4Home Folder" + ex.StackTrace);
                     }
                 }
 
@@ -65,7 +65,7 @@ namespace TvServerPlugin
                     }
                     catch (Exception ex)
                     {
-                        TvLibrary.Log.Log.Error("TV4Home Error in Create TV4Home\\TVServerPlugin folder" + ex.StackTrace.ToString());
+                        TvLibrary.Log.Log.Error("TV4Home Error in Create TV4Home\\TVServerPlugin folder" + ex.StackTrace);
                     }
                 }
 
@@ -163,7 +163,7 @@ namespace TvServerPlugin
             }
             catch (Exception ex)
             {
-                TvLibrary.Log.Log.Error("TV4Home: Error in saving Settings" + ex.StackTrace.ToString());
+                TvLibrary.Log.Log.Error("TV4Home: Error in saving Settings" + ex.StackTrace);
             }
         }
 
